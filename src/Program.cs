@@ -1,0 +1,10 @@
+namespace emotionGame
+{
+    public static class Program
+    {
+        static void Main()
+        {
+            using (var game = new Game1()) game.Run();
+        }
+    }
+}
