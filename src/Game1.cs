@@ -79,10 +79,11 @@ namespace emotionGame
 
 
             this.Window.Title = "PC emotio recognition game";
-            // Layout positions are based on the client size read after the preferred 1260x760 size
-            // is set. The two face rectangles are fixed 300x250 boxes at x = 170 and x = 790.
-            w = this.Window.ClientBounds.Width;
-            h = this.Window.ClientBounds.Height;
+            // Layout positions are based on the back buffer size that the graphics device has once
+            // the preferred 1260x760 size is applied (the window's client bounds still lag behind
+            // then). The two face rectangles are fixed 300x250 boxes at x = 170 and x = 790.
+            w = GraphicsDevice.PresentationParameters.BackBufferWidth;
+            h = GraphicsDevice.PresentationParameters.BackBufferHeight;
 
             titlePos = new Vector2(w / 2 - 240, 20);    // title start screen
             instrPos = new Vector2(20, 100);            // iinstructions
