@@ -623,8 +623,9 @@ namespace emotionGame
                 {
                     var pixelData = new short[depthFrame.PixelDataLength];
                     depthFrame.CopyPixelDataTo(pixelData);
-                    // A new texture is created on every depth frame. This event handler sets the
-                    // data from the Kinect's event thread.
+                    // A new texture is created on every depth frame and the previous one is disposed.
+                    // This event handler sets the data from the Kinect's event thread.
+                    depthVideo.Dispose();
                     depthVideo = new Texture2D(graphics.GraphicsDevice, depthFrame.Width, depthFrame.Height);
 
                     depthVideo.SetData(ConvertDepthFrame(pixelData, kinect.DepthStream));

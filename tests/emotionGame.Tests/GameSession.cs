@@ -37,6 +37,7 @@ namespace emotionGame.Tests
         public readonly Game1 Game = new Game1();
         public string WindowTitle;
         public bool ContentLoaded, ExitedByFallback;
+        public int DepthTexturesReplaced, DepthTexturesLeftUndisposed;
         public Rectangle LeftImgRec, RightImgRec, TextRec, LastRec;
         readonly ManualResetEventSlim ended = new ManualResetEventSlim();
 
@@ -108,6 +109,7 @@ namespace emotionGame.Tests
         class Recorder : GameComponent
         {
             readonly GameSession session;
+            Microsoft.Xna.Framework.Graphics.Texture2D depthVideo;
 
             public Recorder(GameSession session) : base(session.Game)
             {
@@ -126,6 +128,13 @@ namespace emotionGame.Tests
                     session.TextRec = Field<Rectangle>(game, "textRec");
                     session.LastRec = Field<Rectangle>(game, "lastRec");
                 }
+                var latestDepthVideo = Field<Microsoft.Xna.Framework.Graphics.Texture2D>(game, "depthVideo");
+                if (depthVideo != null && latestDepthVideo != depthVideo)
+                {
+                    session.DepthTexturesReplaced++;
+                    session.DepthTexturesLeftUndisposed += depthVideo.IsDisposed ? 0 : 1;
+                }
+                depthVideo = latestDepthVideo;
                 var skeleton = Field<Skeleton>(game, "skeleton");
                 session.Frames.Add(new Frame
                 {

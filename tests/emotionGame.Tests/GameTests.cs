@@ -128,6 +128,13 @@ namespace emotionGame.Tests
         }
 
         [Fact]
+        public void EachDepthFrameDisposesTheTextureItReplaces()
+        {
+            Assert.True(session.DepthTexturesReplaced > 100);
+            Assert.Equal(0, session.DepthTexturesLeftUndisposed);
+        }
+
+        [Fact]
         public void ConvertDepthFrameTurnsOneMetreIntoTheSameGreyWhateverThePlayer()
         {
             short[] depth = { 1000 << DepthImageFrame.PlayerIndexBitmaskWidth, (1000 << DepthImageFrame.PlayerIndexBitmaskWidth) | 5 };
