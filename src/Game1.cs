@@ -175,6 +175,8 @@ namespace emotionGame
         /// </summary>
         protected override void UnloadContent()
         {
+            kinect.AllFramesReady -= kinect_AllFramesReady;
+            kinect.Stop();
         }
 
         protected override void Update(GameTime gameTime)

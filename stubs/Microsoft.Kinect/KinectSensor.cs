@@ -1,7 +1,8 @@
 // Stand-in for the Kinect sensor and its SDK (Microsoft.Kinect): the sensor is a device that can't
-// be had here. It holds only the members that Game1 calls. Start() reads the player's pose from
-// standard input, one line a frame, e.g. "Head=0,0.5,2 HandLeft=-0.3,0.8,2 HandRight=0.3,-0.2,2
-// HipCenter=0,0,2" (skeleton space: metres, Y up); a blank line means that nobody is tracked.
+// be had here. It holds only the members that Game1 calls. Start() reads the player's pose, until
+// Stop(), from standard input, one line a frame, e.g. "Head=0,0.5,2 HandLeft=-0.3,0.8,2
+// HandRight=0.3,-0.2,2 HipCenter=0,0,2" (skeleton space: metres, Y up); a blank line means that
+// nobody is tracked.
 namespace Microsoft.Kinect
 {
     using System;
@@ -25,16 +26,25 @@ namespace Microsoft.Kinect
         public int ElevationAngle { get; set; }
         public event EventHandler<AllFramesReadyEventArgs> AllFramesReady;
 
+        volatile bool running;
+
         public void Start()
         {
+            running = true;
             var reader = new Thread(ReadPoses) { IsBackground = true };
             reader.Start();
+        }
+
+        /// <summary>No frame is raised after Stop.</summary>
+        public void Stop()
+        {
+            running = false;
         }
 
         void ReadPoses()
         {
             string line;
-            while ((line = Console.In.ReadLine()) != null)
+            while (running && (line = Console.In.ReadLine()) != null)
             {
                 var joints = new Joint[Enum.GetValues(typeof(JointType)).Length];
                 string[] parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -51,7 +61,7 @@ namespace Microsoft.Kinect
                     };
                 }
                 var handler = AllFramesReady;
-                if (handler != null)
+                if (running && handler != null)
                 {
                     handler(this, new AllFramesReadyEventArgs(parts.Length > 0 ? joints : null));
                 }
