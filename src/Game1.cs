@@ -40,7 +40,7 @@ namespace emotionGame
         Texture2D[] emotion = new Texture2D[30];
         Texture2D[] game = new Texture2D[3];
         Song[] song = new Song[15];
-        int i = 0;//  to kanw gia na mhn epanakalei meta thn prwth fora ton pinaka pou allazei xromo
+        int colorResets = 0;//  to kanw gia na mhn epanakalei meta thn prwth fora ton pinaka pou allazei xromo
         Color leftImgColor = Color.White;
         Color rightImgColor = Color.White;
 
@@ -207,16 +207,16 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay2)
             {
-                // The counter i makes sure the colour reset runs only on the first Update of each
-                // question state. Without it, a pink tint from a wrong pick would be wiped every
-                // frame. Each block checks the value left by the block before it, from 0 in
-                // GamePlay2 up to 13 in GamePlay28. Skipping or reordering a question state stops
-                // every later reset.
-                if (i == 0)
+                // The counter colorResets makes sure the colour reset runs only on the first
+                // Update of each question state. Without it, a pink tint from a wrong pick would
+                // be wiped every frame. Each block checks the value left by the block before it,
+                // from 0 in GamePlay2 up to 13 in GamePlay28. Skipping or reordering a question
+                // state stops every later reset.
+                if (colorResets == 0)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
 
                 }
                 Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
@@ -228,11 +228,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay4)
             {
-                if (i == 1)
+                if (colorResets == 1)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
@@ -243,11 +243,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay6)
             {
-                if (i == 2)
+                if (colorResets == 2)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
             }
@@ -257,11 +257,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay8)
             {
-                if (i == 3)
+                if (colorResets == 3)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
@@ -272,11 +272,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay10)
             {
-                if (i == 4)
+                if (colorResets == 4)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
             }
@@ -286,11 +286,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay12)
             {
-                if (i == 5)
+                if (colorResets == 5)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
@@ -301,11 +301,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay14)
             {
-                if (i == 6)
+                if (colorResets == 6)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
@@ -316,11 +316,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay16)
             {
-                if (i == 7)
+                if (colorResets == 7)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
@@ -331,11 +331,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay18)
             {
-                if (i == 8)
+                if (colorResets == 8)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
@@ -346,11 +346,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay20)
             {
-                if (i == 9)
+                if (colorResets == 9)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
             }
@@ -360,11 +360,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay22)
             {
-                if (i == 10)
+                if (colorResets == 10)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
@@ -375,11 +375,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay24)
             {
-                if (i == 11)
+                if (colorResets == 11)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
@@ -390,11 +390,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay26)
             {
-                if (i == 12)
+                if (colorResets == 12)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
@@ -405,11 +405,11 @@ namespace emotionGame
             }
             if (gameState == GameState.GamePlay28)
             {
-                if (i == 13)
+                if (colorResets == 13)
                 {
                     leftImgColor = Color.White;
                     rightImgColor = Color.White;
-                    i++;
+                    colorResets++;
                 }
                 Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
