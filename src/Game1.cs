@@ -113,7 +113,8 @@ namespace emotionGame
 
             // The order of this array is the round order. Pair k shows emotion[2k] on the left and
             // emotion[2k+1] on the right. Which side is correct is fixed by whether that round's
-            // state calls Gesture1 or Gesture2, so swapping entries changes the answer key.
+            // state calls RightAnswerGesture or LeftAnswerGesture, so swapping entries changes the
+            // answer key.
             emotion[0] = Content.Load<Texture2D>(@"cafe/happy");emotion[1] = Content.Load<Texture2D>(@"cafe/sad");
             emotion[2] = Content.Load<Texture2D>(@"cafe/fear"); emotion[3] = Content.Load<Texture2D>(@"cafe/angry"); 
             emotion[4] = Content.Load<Texture2D>(@"cafe/happy");   emotion[5] = Content.Load<Texture2D>(@"cafe/surprised2");
@@ -197,7 +198,7 @@ namespace emotionGame
 
                 // This line dereferences skeleton without a null check. It relies on StartMenu
                 // only advancing through Gesture, which already needs a tracked skeleton.
-                Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                RightAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay1)
@@ -219,7 +220,7 @@ namespace emotionGame
                     colorResets++;
 
                 }
-                Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                RightAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay3)
@@ -234,7 +235,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                LeftAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay5)
@@ -249,7 +250,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                RightAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
             }
             if (gameState == GameState.GamePlay7)
             {
@@ -263,7 +264,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                LeftAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay9)
@@ -278,7 +279,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                LeftAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
             }
             if (gameState == GameState.GamePlay11)
             {
@@ -292,7 +293,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                RightAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay13)
@@ -307,7 +308,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                LeftAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay15)
@@ -322,7 +323,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                RightAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay17)
@@ -337,7 +338,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                RightAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay19)
@@ -352,7 +353,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                RightAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
             }
             if (gameState == GameState.GamePlay21)
             {
@@ -366,7 +367,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                LeftAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay23)
@@ -381,7 +382,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                LeftAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay25)
@@ -396,7 +397,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture1(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                RightAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay27)
@@ -411,7 +412,7 @@ namespace emotionGame
                     rightImgColor = Color.White;
                     colorResets++;
                 }
-                Gesture2(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
+                LeftAnswerGesture(skeleton.Joints[JointType.Head], skeleton.Joints[JointType.HandLeft], skeleton.Joints[JointType.HandRight], skeleton.Joints[JointType.HipCenter]);
 
             }
             if (gameState == GameState.GamePlay29)
@@ -705,7 +706,7 @@ namespace emotionGame
             }
         }
 
-        void Gesture1(Joint head, Joint handLeft, Joint handRight, Joint hipCenter)
+        void RightAnswerGesture(Joint head, Joint handLeft, Joint handRight, Joint hipCenter)
         {
             if (skeleton != null)
             {
@@ -715,9 +716,9 @@ namespace emotionGame
                 if ((handRight.Position.Y > head.Position.Y) && (handLeft.Position.Y < hipCenter.Position.Y))
                 {
                     rightImgColor = Color.LightGreen;
-                    // The right face is the answer in rounds handled by Gesture1. A right-hand
-                    // pick tints it green and moves to the odd state, which keeps the green face
-                    // on screen.
+                    // The right face is the answer in rounds handled by RightAnswerGesture. A
+                    // right-hand pick tints it green and moves to the odd state, which keeps the
+                    // green face on screen.
                     gameState++;
                 }
                 else if ((handLeft.Position.Y > head.Position.Y) && (handRight.Position.Y < hipCenter.Position.Y))
@@ -728,19 +729,19 @@ namespace emotionGame
                 }
             }
         }
-        void Gesture2(Joint head, Joint handLeft, Joint handRight, Joint hipCenter)
+        void LeftAnswerGesture(Joint head, Joint handLeft, Joint handRight, Joint hipCenter)
         {
             if (skeleton != null)
             {
                 if ((handRight.Position.Y > head.Position.Y) && (handLeft.Position.Y < hipCenter.Position.Y))
                 {
-                    // Gesture2 mirrors Gesture1. Here the right face is the wrong answer, so it is
-                    // tinted but the round does not end.
+                    // LeftAnswerGesture mirrors RightAnswerGesture. Here the right face is the
+                    // wrong answer, so it is tinted but the round does not end.
                     rightImgColor = Color.LightPink;
                 }
                 else if ((handLeft.Position.Y > head.Position.Y) && (handRight.Position.Y < hipCenter.Position.Y))
                 {
-                    // The left face is the answer in rounds handled by Gesture2.
+                    // The left face is the answer in rounds handled by LeftAnswerGesture.
                     leftImgColor = Color.LightGreen;
                     gameState++;
                 }
