@@ -15,7 +15,7 @@ namespace emotionGame
     public class Game1 : Game
     {
         /// <summary>
-        /// Even values from GamePlay2 to GamePlay28 are question states where a hand pick is
+        /// GamePlay and the even states GamePlay2 to GamePlay28 are question states where a pick is
         /// judged. The odd values that follow each one keep the same faces on screen until both
         /// hands go up. Draw pairs each even state with the next odd one, so an inserted value
         /// would shift every later round.
@@ -146,8 +146,8 @@ namespace emotionGame
             game[0] = Content.Load<Texture2D>(@"texts/game1"); game[1] = Content.Load<Texture2D>(@"texts/game2");
             game[2] = Content.Load<Texture2D>(@"texts/game3");
             
-            // Of the sounds loaded here, only the song array and bravo are filled from content. No
-            // shown code plays any of them.
+            // The song array and bravo are loaded here, the other sounds below; no code in the
+            // game plays any of them.
             song[0] = Content.Load<Song>(@"sounds/xara"); song[1] = Content.Load<Song>(@"sounds/xara1");
             song[2] = Content.Load<Song>(@"sounds/xara2"); song[3] = Content.Load<Song>(@"sounds/lupi");
             song[4] = Content.Load<Song>(@"sounds/lupi1"); song[5] = Content.Load<Song>(@"sounds/lupi2");
